@@ -1,0 +1,11 @@
+using Xamarin.Forms;
+
+namespace TruthOrDate.CustomViews
+{
+    class AdControlView : View
+    {
+        public AdControlView()
+        {
+        }
+    }
+}
