@@ -160,5 +160,11 @@ namespace TruthOrDate
             Console.WriteLine("GamePage - On Back Button tapped");
             PageManager.Instance().SwitchToMainPage();
         }
+
+        protected override bool OnBackButtonPressed()
+        {
+            OnBackButtonTapped();
+            return true;
+        }
     }
 }

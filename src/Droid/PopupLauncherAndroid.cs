@@ -7,11 +7,19 @@ namespace TruthOrDate.Droid
 {
     class PopupLauncherAndroid : Tools.RandomTools.PopupLauncher
     {
-        public PopupLauncherAndroid(Object interstitialAd) { }
+        private InterstitialAd interstitialAd;
+
+        public PopupLauncherAndroid(Object interstitialAd)
+        {
+            this.interstitialAd = (InterstitialAd)interstitialAd;
+            this.interstitialAd.AdListener = new CustomAdListener();
+            PrepareNextLaunch();
+        }
 
         public override void LaunchPopup()
         {
             Console.WriteLine("PopupLauncherAndroid - Launching popup");
+            interstitialAd.Show();
 
             PrepareNextLaunch();
         }
@@ -19,6 +27,7 @@ namespace TruthOrDate.Droid
         private void PrepareNextLaunch()
         {
             Console.WriteLine("PopupLauncherAndroid - Preparing next launch");
+            interstitialAd.LoadAd(new AdRequest());
         }
 
         private class CustomAdListener : AdListener

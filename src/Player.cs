@@ -1,0 +1,12 @@
+namespace TruthOrDate
+{
+    public class Player
+    {
+        public string Name;
+
+        public Player(string name)
+        {
+            Name = name;
+        }
+    }
+}
