@@ -172,8 +172,6 @@ namespace TruthOrDate
 
         void OnHeartTapped(object sender, EventArgs args)
         {
-            SetStars(0);
-            RateAppFrame.IsVisible = true;
             HighRatingFrame.IsVisible = false;
             RateAppGrid.IsVisible = true;
         }
@@ -209,7 +207,6 @@ namespace TruthOrDate
             SetStars(stars);
             if (stars >= 4)
             {
-                RateAppFrame.IsVisible = false;
                 HighRatingFrame.IsVisible = true;
             }
             else

@@ -1,7 +1,6 @@
 // Stand-in for the Google Play store's billing: no store is reached here, so it answers unpaid: no price, nothing
 // purchased, every purchase refused. Only a test's own call to SetPaid lets a payment go through.
 using System;
-using System.Collections.Generic;
 using System.Threading.Tasks;
 
 namespace Android.BillingClient
@@ -9,7 +8,7 @@ namespace Android.BillingClient
     public static class PlayStore
     {
         private static string price;
-        private static readonly HashSet<string> purchased = new HashSet<string>();
+        private static string purchased;
 
         public static void SetPaid(string productPrice)
         {
@@ -26,7 +25,7 @@ namespace Android.BillingClient
             Console.WriteLine("PlayStore - Purchase of " + productId + (price == null ? " refused" : " paid " + price));
             if (price != null)
             {
-                purchased.Add(productId);
+                purchased = productId;
             }
 
             return Task.FromResult(price != null);
@@ -34,7 +33,7 @@ namespace Android.BillingClient
 
         public static Task<bool> IsPurchasedAsync(string productId)
         {
-            return Task.FromResult(purchased.Contains(productId));
+            return Task.FromResult(purchased == productId);
         }
     }
 }
