@@ -26,10 +26,10 @@ namespace TruthOrDate.Tests
             Assert.DoesNotContain("(keyboard)", screen);
             Assert.Equal(2, screen.Count(line => line == "button_delete.png"));
 
-            screen = Do("tap button_delete.png", "quit");
-            Assert.Null(screen);
-            screen = Start();
-            Assert.Equal(new[] { "player_1_circle.png", "Bea", "button_delete.png", "Add player +" }, screen.Skip(5).Take(4));
+            var onlyBea = new[] { "player_1_circle.png", "Bea", "button_delete.png", "Add player +" };
+            Assert.Equal(onlyBea, Do("tap button_delete.png").Skip(5).Take(4));
+            Assert.Null(Do("quit"));
+            Assert.Equal(onlyBea, Start().Skip(5).Take(4));
         }
 
         [Fact]

@@ -20,13 +20,18 @@ namespace TruthOrDate.Tests
         private readonly string properties = Path.Combine(Path.GetTempPath(), Guid.NewGuid() + ".json");
         private Handset phone;
 
-        // The statics as a new process has them, read before any test runs the app.
-        private static readonly (FieldInfo field, object value)[] launchStatics = typeof(App).Assembly.GetTypes()
-            .Append(typeof(InputMethodManager)).Append(typeof(PlayStore))
-            .Where(type => !type.ContainsGenericParameters)
-            .SelectMany(type => type.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic))
-            .Where(field => !field.IsInitOnly && !field.IsLiteral)
-            .Select(field => (field, field.GetValue(null))).ToArray();
+        // The statics as a new process has them, read before any test (and its own calls on the store) runs.
+        private static readonly (FieldInfo field, object value)[] launchStatics;
+
+        static PhoneTest()
+        {
+            launchStatics = typeof(App).Assembly.GetTypes()
+                .Append(typeof(InputMethodManager)).Append(typeof(PlayStore))
+                .Where(type => !type.ContainsGenericParameters)
+                .SelectMany(type => type.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic))
+                .Where(field => !field.IsInitOnly && !field.IsLiteral)
+                .Select(field => (field, field.GetValue(null))).ToArray();
+        }
 
         protected string[] Start(bool newDevice = true)
         {

@@ -31,7 +31,7 @@ namespace TruthOrDate.Tests
         }
 
         [Fact]
-        public void PaidHardcoreUnlocksWithoutAdsAndIsKeptAtTheNextStart()
+        public void PaidHardcoreUnlocksWithoutAdsAndTheStoreRestoresItAtStart()
         {
             PlayStore.SetPaid("29,00 kr.");
             Start(newDevice: false);
@@ -46,8 +46,10 @@ namespace TruthOrDate.Tests
             Assert.Equal(new[] { "=== GamePage ===", "wheel_default.png", "Alex", "TRUTH", "DARE" }, screen);
 
             Do("quit");
-            Start();
-            Assert.Equal("=== GamePage ===", Do("tap START", "tap H A R D C O R E")[0]);
+            WriteProperties("{}");
+            Start(newDevice: false);
+            AddPlayers("Alex");
+            Assert.DoesNotContain("[AdBanner]", Do("tap START", "tap C L A S S I C"));
         }
     }
 }
