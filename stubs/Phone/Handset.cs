@@ -96,12 +96,13 @@ namespace Phone
 
         // The visible elements of the page in order, each with what it shows and what it can be tapped by. An
         // element's x:Name is the field that holds it, so the names of pages built in code count too; a view with
-        // no text shows its name when it is a dialog's outside or a plain view (BoxView, the ad banner).
+        // no text shows its name when it is a dialog's outside or a plain view (BoxView, the ad banner). What a
+        // later view filling the same grid cell covers (a dialog over the page) still shows but takes no taps.
         public List<(Element view, string shown, string[] keys)> Visible()
         {
             var found = new List<(Element, string, string[])>();
             var names = new Dictionary<Element, string>();
-            void Walk(Element element)
+            void Walk(Element element, bool covered)
             {
                 if (element is VisualElement visual && (!visual.IsVisible || visual.Opacity <= 0))
                 {
@@ -130,15 +131,23 @@ namespace Phone
                     _ when text == null && name != null && (element is Grid grid ? grid.GestureRecognizers.Count > 0 : !(element is Layout<View> || element is ContentView)) => "[" + name + "]",
                     _ => text
                 };
-                found.Add((element, shown, new[] { text, name, (element as Entry)?.Placeholder }));
-                foreach (var child in element.LogicalChildren)
+                found.Add((element, shown, covered ? new string[0] : new[] { text, name, (element as Entry)?.Placeholder }));
+                var children = element.LogicalChildren.ToList();
+                for (var i = 0; i < children.Count; i++)
                 {
-                    Walk(child);
+                    Walk(children[i], covered || element is Grid && children.Skip(i + 1).Any(above => Covers(above, children[i])));
                 }
             }
 
-            Walk(Page);
+            Walk(Page, false);
             return found;
+        }
+
+        private static bool Covers(Element above, Element below)
+        {
+            return above is View view && view.IsVisible && view.Opacity > 0 && !view.InputTransparent
+                && view.HorizontalOptions.Alignment == "Fill" && view.VerticalOptions.Alignment == "Fill"
+                && Grid.GetRow(above) == Grid.GetRow(below) && Grid.GetColumn(above) == Grid.GetColumn(below);
         }
 
         // A tap goes to the nearest view that takes taps: the element itself or its parents. Where a view lets taps

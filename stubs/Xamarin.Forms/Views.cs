@@ -161,6 +161,16 @@ namespace Xamarin.Forms
         {
             bindable.Attached["Grid.Column"] = value;
         }
+
+        public static int GetRow(BindableObject bindable)
+        {
+            return bindable.Attached.TryGetValue("Grid.Row", out var row) ? (int)row : 0;
+        }
+
+        public static int GetColumn(BindableObject bindable)
+        {
+            return bindable.Attached.TryGetValue("Grid.Column", out var column) ? (int)column : 0;
+        }
     }
 
     public class StackLayout : Layout<View>
