@@ -50,6 +50,12 @@ namespace TruthOrDate.Tests
             Start(newDevice: false);
             AddPlayers("Alex");
             Assert.DoesNotContain("[AdBanner]", Do("tap START", "tap C L A S S I C"));
+            for (var round = 1; round <= 5; round++)
+            {
+                Do("tap TRUTH", "tap NEXT");
+            }
+
+            Assert.DoesNotContain("InterstitialAd - Showing ad", Log.ToString());
         }
     }
 }
