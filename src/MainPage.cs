@@ -27,11 +27,11 @@ namespace TruthOrDate
         private Grid RateAppGrid;
         private Frame RateAppFrame;
         private CustomLabel HowWasTheAppLabel;
-        private Image Start1Image;
-        private Image Start2Image;
-        private Image Start3Image;
-        private Image Start4Image;
-        private Image Start5Image;
+        private Image Star1Image;
+        private Image Star2Image;
+        private Image Star3Image;
+        private Image Star4Image;
+        private Image Star5Image;
         private Frame HighRatingFrame;
         private CustomLabel HighRatingHeaderLabel;
         private CustomLabel HighRatingContentLabel;
@@ -217,7 +217,7 @@ namespace TruthOrDate
 
         private void SetStars(int stars)
         {
-            var images = new[] { Start1Image, Start2Image, Start3Image, Start4Image, Start5Image };
+            var images = new[] { Star1Image, Star2Image, Star3Image, Star4Image, Star5Image };
             for (var i = 0; i < images.Length; i++)
             {
                 images[i].Source = i < stars ? "star_filled.png" : "star_unfilled.png";

@@ -379,11 +379,11 @@ namespace TruthOrDate
                 return star;
             }
 
-            Start1Image = StarImage(1, On1StarTapped);
-            Start2Image = StarImage(2, On2StarTapped);
-            Start3Image = StarImage(3, On3StarTapped);
-            Start4Image = StarImage(4, On4StarTapped);
-            Start5Image = StarImage(5, On5StarTapped);
+            Star1Image = StarImage(1, On1StarTapped);
+            Star2Image = StarImage(2, On2StarTapped);
+            Star3Image = StarImage(3, On3StarTapped);
+            Star4Image = StarImage(4, On4StarTapped);
+            Star5Image = StarImage(5, On5StarTapped);
             rateAppStack.Children.Add(starsGrid);
 
             RateAppFrame.Content = rateAppStack;
