@@ -6,8 +6,8 @@ namespace TruthOrDate.CustomViews
     {
         public CustomEntry()
         {
-            string closeFont = "OpenSans-Semibold", 
-                   font = closeFont + ".ttf#" + closeFont;
+            string fontName = "OpenSans-Semibold", 
+                   font = fontName + ".ttf#" + fontName;
             FontFamily = font;
         }
     }

@@ -6,15 +6,15 @@ namespace TruthOrDate.CustomViews
     {
         public CustomLabel()
         {
-            string closeFont = "OpenSans-Regular", 
-                   font = Device.RuntimePlatform == Device.Android ? closeFont + ".ttf#" + closeFont : null;
+            string fontName = "OpenSans-Regular", 
+                   font = Device.RuntimePlatform == Device.Android ? fontName + ".ttf#" + fontName : null;
             FontFamily = font;
         }
 
         public void SetBold()
         {
-            string closeFont = "OpenSans-Semibold",
-                   font = Device.RuntimePlatform == Device.Android ? closeFont + ".ttf#" + closeFont : null;
+            string fontName = "OpenSans-Semibold",
+                   font = Device.RuntimePlatform == Device.Android ? fontName + ".ttf#" + fontName : null;
             FontFamily = font;
         }
     }
