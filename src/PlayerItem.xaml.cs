@@ -36,7 +36,7 @@ namespace TruthOrDate
             var index = 1;
             foreach (Player p in GameManager.Instance().Players)
             {
-                if ((object)p == (object)this.Player)
+                if (p == this.Player)
                 {
                     break;
                 }

@@ -15,10 +15,8 @@ namespace TruthOrDate.Droid
 
         public override void HideKeyboard()
         {
-            if (context.GetSystemService(Context.InputMethodService) is InputMethodManager inputMethodManager && context is Activity)
+            if (context.GetSystemService(Context.InputMethodService) is InputMethodManager inputMethodManager && context is Activity activity)
             {
-                Activity activity = (context as Activity);
-
                 // If there is a keyboard open, hide it
                 var token = activity.CurrentFocus?.WindowToken;
                 inputMethodManager.HideSoftInputFromWindow(token, HideSoftInputFlags.None);

@@ -9,9 +9,9 @@ namespace TruthOrDate.Droid
     {
         private InterstitialAd interstitialAd;
 
-        public PopupLauncherAndroid(Object interstitialAd)
+        public PopupLauncherAndroid(InterstitialAd interstitialAd)
         {
-            this.interstitialAd = (InterstitialAd)interstitialAd;
+            this.interstitialAd = interstitialAd;
             this.interstitialAd.AdListener = new CustomAdListener();
             PrepareNextLaunch();
         }
