@@ -157,7 +157,7 @@ namespace TruthOrDate
 
         void OnBackButtonTapped()
         {
-            Console.WriteLine("GamePage - On Back Button tapped");
+            Console.WriteLine("SelectModePage - On Back Button tapped");
             PageManager.Instance().SwitchToMainPage();
         }
 
